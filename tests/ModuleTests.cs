@@ -12,7 +12,7 @@ public class ModuleTests(WebApplicationFactory<Program> factory) : IClassFixture
 
     [Fact]
     public async Task LinksOldestSixDocumentsOfTheCollections() =>
-        Assert.Equal(["2", "4", "7"], await LinkedRecords("{\"ModuleConfig\":{\"CollectionCodes\":\"maps\"}}"));
+        Assert.Equal(["1", "2", "4", "5", "6", "7"], await LinkedRecords("{\"ModuleConfig\":{\"CollectionCodes\":\" Maps;photos,,\"}}"));
 
     [Fact]
     public async Task FiltersOnlyOnCollectionsThatAreSet()

@@ -80,7 +80,7 @@ namespace GALREVAN.OPACModules.LibraryDocumentsImageOnly.Components
             {
                 // Codes are trimmed and lower-cased before filtering, so " Maps" is matched as
                 // "maps".
-                filterFields.Add("AllCategories", collCode.Trim().ToLower());
+                filterFields["AllCategories"] = string.Join(",", filterFields.GetValueOrDefault("AllCategories"), collCode.Trim().ToLower()).TrimStart(',');
             }
 
             return filterFields;
